@@ -1,0 +1,29 @@
+using UnityEngine;
+using GoogleMobileAds.Api;
+
+public class Ads : MonoBehaviour
+{
+	public string interstitialId,videoId;
+
+	private InterstitialAd interstitial,video;
+
+	private void Start()
+	{
+		interstitial=RequestAd(interstitialId);
+		video=RequestAd(videoId);
+		video.AdClosed+=(sender,args)=>GameObject.Find("Manager").GetComponent<Manager>().PlusPoint();
+	}
+
+	private InterstitialAd RequestAd(string id)
+	{
+		InterstitialAd ad=new InterstitialAd(id);
+		ad.LoadAd(new AdRequest.Builder().Build());
+		return ad;
+	}
+
+	public void show(bool interstitialAd)
+	{
+		InterstitialAd ad=interstitialAd?interstitial:video;
+		if(ad.IsLoaded())ad.Show();
+	}
+}
