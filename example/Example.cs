@@ -120,7 +120,7 @@ public static class Example
 		return GameObject.Find("Manager")!=null;
 	}
 
-	private static string Screen()
+	public static string Screen()
 	{
 		Text[] t=manager.texts;
 		return "points "+t[0].text+" | "+t[4].text+" | "+t[2].text+" | health "+manager.healthImage.fillAmount+" | "+t[1].text+" | "+t[3].text+" | "+menu.soundText.text+" | "+string.Join(" ",manager.objects.Where(o=>o.activeSelf).Select(o=>o.name));
