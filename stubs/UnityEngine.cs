@@ -77,6 +77,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
+		internal const BindingFlags any=BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic;
 		private bool on=true;
 
 		public bool enabled
@@ -87,7 +88,7 @@ namespace UnityEngine
 
 		internal void Call(string method,object value)
 		{
-			MethodInfo m=GetType().GetMethod(method,BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic);
+			MethodInfo m=GetType().GetMethod(method,any);
 			if(m!=null)m.Invoke(this,m.GetParameters().Length==0?null:new[]{value});
 		}
 	}
@@ -98,7 +99,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(string method)
 		{
-			IEnumerator body=(IEnumerator)GetType().GetMethod(method,BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic).Invoke(this,null);
+			IEnumerator body=(IEnumerator)GetType().GetMethod(method,any).Invoke(this,null);
 			Engine.Resume(new Engine.Routine{owner=this,name=method,body=body});
 		}
 
