@@ -14,9 +14,16 @@ public class Ads : MonoBehaviour
 		video.AdClosed+=(sender,args)=>GameObject.Find("Manager").GetComponent<Manager>().PlusPoint();
 	}
 
+	private void OnDestroy()
+	{
+		interstitial.Destroy();
+		video.Destroy();
+	}
+
 	private InterstitialAd RequestAd(string id)
 	{
 		InterstitialAd ad=new InterstitialAd(id);
+		ad.AdClosed+=(sender,args)=>ad.LoadAd(new AdRequest.Builder().Build());
 		ad.LoadAd(new AdRequest.Builder().Build());
 		return ad;
 	}

@@ -46,6 +46,11 @@ namespace GoogleMobileAds.Api
 			client.ShowInterstitial();
 		}
 
+		public void Destroy()
+		{
+			client.DestroyInterstitial();
+		}
+
 		void IAdListener.FireAdLoaded(){}
 		void IAdListener.FireAdFailedToLoad(string message){}
 		void IAdListener.FireAdOpened(){}
@@ -61,7 +66,7 @@ namespace GoogleMobileAds.Api
 
 namespace GoogleMobileAds.Android
 {
-	// The Android ad service is not rebuilt: an ad loads at once, and showing it opens and closes it.
+	// The Android ad service is not rebuilt: an ad loads at once, and showing it opens, uses up and closes it.
 	internal class InterstitialClient : IGoogleMobileAdsInterstitialClient
 	{
 		private IAdListener listener;
@@ -92,6 +97,7 @@ namespace GoogleMobileAds.Android
 		public void ShowInterstitial()
 		{
 			Console.WriteLine("ad "+unit);
+			loaded=false;
 			listener.FireAdOpened();
 			listener.FireAdClosed();
 		}

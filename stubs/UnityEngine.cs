@@ -260,6 +260,7 @@ namespace UnityEngine
 		{
 			loadedLevel=index;
 			Console.WriteLine("load "+levels[index]);
+			foreach(GameObject g in GameObject.scene)g.SendMessage("OnDestroy");
 			GameObject.scene.Clear();
 			Engine.routines.Clear();
 			Engine.invokes.Clear();

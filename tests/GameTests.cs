@@ -160,6 +160,8 @@ public class GameTests
 		Assert.Equal(new[]{"3","3"},new[]{m.texts[0].text,Saved(26).ToString()});
 		Assert.False(m.watchButton.interactable);
 		Assert.EndsWith("ad ca-app-pub-tractor/video\n",printed.ToString());
+		GameObject.Find("Ads").GetComponent<Ads>().show(false);
+		Assert.Equal("4",m.texts[0].text);
 	}
 
 	[Fact]
