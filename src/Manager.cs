@@ -137,7 +137,7 @@ public class Manager : MonoBehaviour
 			break;
 		}
 
-		countdownTime=SetCountdownTime();
+		countdownTime=GetCountdownTime();
 		StartCoroutine("GameTimer");
 	}
 
@@ -385,7 +385,7 @@ public class Manager : MonoBehaviour
 		ES2.Save(webstorage,"AppTractor");
 		carControl.ResetVehicle();
 		carSound.enabled=true;
-		countdownTime=SetCountdownTime()/2;
+		countdownTime=GetCountdownTime()/2;
 		currentHealth=totalHealth;
 		healthImage.fillAmount=currentHealth/totalHealth;
 		objects[5].SetActive(false);
@@ -421,7 +421,7 @@ public class Manager : MonoBehaviour
 		else Application.LoadLevel("Area1");
 	}
 
-	private int SetCountdownTime()
+	private int GetCountdownTime()
 	{
 		switch(webstorage[25])
 		{
