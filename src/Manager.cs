@@ -174,16 +174,16 @@ public class Manager : MonoBehaviour
 		Application.OpenURL(url);
 	}
 
-	private void SetTractorPos(float p1,float p3,float r2)
+	private void SetTractorPos(float x,float z,float angle)
 	{
-		tractor.position=new Vector3(p1,0.3f,p3);
-		tractor.eulerAngles=new Vector3(0f,r2,0f);
+		tractor.position=new Vector3(x,0.3f,z);
+		tractor.eulerAngles=new Vector3(0f,angle,0f);
 	}
 
-	private void SetManagerPos(float p1,float p3,float r2)
+	private void SetManagerPos(float x,float z,float angle)
 	{
-		transform.position=new Vector3(p1,0.1f,p3);
-		transform.eulerAngles=new Vector3(270f,r2,0f);
+		transform.position=new Vector3(x,0.1f,z);
+		transform.eulerAngles=new Vector3(270f,angle,0f);
 	}
 
 	private void Update()
