@@ -143,8 +143,7 @@ public class Manager : MonoBehaviour
 
 	private void SetRandomGame()
 	{
-		int i=Random.Range(0,6);
-		switch(i)
+		switch(Random.Range(0,6))
 		{
 		case 0:
 			url="market://details?id=com.elrerex.cityrunhd";
