@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs of shared/JOBS.md, each on a mission's scene loaded as the example loads it.
+// What the game does, each on a mission's scene loaded as the example loads it.
 public class GameTests
 {
 	private StringWriter printed=new StringWriter();
